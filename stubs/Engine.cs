@@ -133,7 +133,7 @@ namespace UnityEngine
 
         internal static void Send(Component target, string method, object arg = null)
         {
-            if (target is Behaviour behaviour && behaviour.enabled)
+            if (target is Behaviour behaviour && behaviour.enabled && !target.destroyed)
             {
                 Type type = target.GetType();
                 if (!methods.TryGetValue((type, method), out MethodInfo info))

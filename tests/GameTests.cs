@@ -234,7 +234,7 @@ public class GameTests
         Game();
         Assert.Contains("Press F to Turn Off: 10 coins", Run("goto Generator 1"));
         Assert.Contains("Coins: 0", Run("press F"));
-        Assert.DoesNotContain("on ", Run("look").Split('\n').Where(l => l.StartsWith("Light ") && l.Contains("(39.00") || l.Contains("(40.00, 2")));
+        Assert.All(Named("Generator 1")[0].GetComponentsInChildren<Renderer>(), light => Assert.Equal("off", light.material.name));
         Assert.False(Named("Noise")[0].GetComponent<AudioSource>().isPlaying);
 
         Run("goto Generator 2");
@@ -274,8 +274,8 @@ public class GameTests
             Run("goto Generator " + i);
             Run("press F");
         }
-        string[] lights = Run("look").Split('\n').Where(l => l.StartsWith("Light ") && l.Contains(", 60.00)")).ToArray();
-        Assert.Equal(new[] { "off", "off", "off", "on" }, lights.Select(l => l.Split(' ')[5]));
+        Renderer[] lights = Named("Main Generator")[0].GetComponentsInChildren<Renderer>();
+        Assert.Equal(new[] { "off", "off", "off", "on" }, lights.Select(light => light.material.name));
         Assert.Contains("Coins: 90 | Current mode: Shoot | Press F to Turn Off Main Generator: 100 coins *Note: This ends the game!", Run("goto Main"));
         Assert.StartsWith("[GameFirstPerson]", Run("press F"));
         GiveCoins(10);
