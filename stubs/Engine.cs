@@ -67,7 +67,10 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Prefab(GameObject obj)
         {
-            Objects.RemoveAll(o => obj.Tree().Contains(o));
+            foreach (GameObject o in obj.Tree())
+            {
+                Objects.Remove(o);
+            }
             return obj;
         }
 
@@ -144,7 +147,10 @@ namespace UnityEngine
             }
         }
 
-        private static List<T> Live<T>()
+        /// <summary>
+        /// The components of type T in the scene, as a list that later changes leave alone.
+        /// </summary>
+        internal static List<T> Live<T>()
         {
             return Objects.SelectMany(o => o.components).OfType<T>().ToList();
         }

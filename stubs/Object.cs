@@ -72,7 +72,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.Objects.SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+            return Engine.Live<T>().FirstOrDefault();
         }
     }
 
