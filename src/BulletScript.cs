@@ -15,6 +15,7 @@ public class BulletScript : MonoBehaviour
 
     //Sounds
     private AudioSource gunSound;
+    private float gunPitch;
     // Start is called before the first frame update
     void Start()
     {
@@ -24,6 +25,7 @@ public class BulletScript : MonoBehaviour
 
         ammo = 25;
         gunSound = GetComponent<AudioSource>();
+        gunPitch = gunSound.pitch;
     }
 
     // Update is called once per frame
@@ -34,9 +36,8 @@ public class BulletScript : MonoBehaviour
         // Set Key
         if (Input.GetMouseButtonDown(0) && ammo > 0)
         {
-            // The pitch shift accumulates on every shot rather than resetting, so pitch drifts
-            // randomly over time.
-            gunSound.pitch += Random.Range(-0.1f, 0.1f);
+            // Each shot shifts the gun's own pitch by up to 0.1, so the pitch does not drift.
+            gunSound.pitch = gunPitch + Random.Range(-0.1f, 0.1f);
             gunSound.Play();
             GameObject clone;
             clone = Instantiate(Bullet, transform.position, transform.rotation);

@@ -62,9 +62,9 @@ public class EnemyAI : MonoBehaviour
 
                 break;
             case EnemyState.MOVING:
-                // Within 5 units counts as arrived, and a new random point is picked on the next
-                // frame.
-                if (Vector3.Distance(transform.position, destination) < 5.0f)
+                // Within 5 units of the path's end counts as arrived, and a new random point is
+                // picked on the next frame; the path ends short of a point off the NavMesh.
+                if (!agent.pathPending && agent.remainingDistance < 5.0f)
                 {
                     state = EnemyState.DEFAULT;
                 }

@@ -6,8 +6,8 @@ public class Reset : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey fires every frame the key is held, so holding R keeps reloading the scene.
-        if (Input.GetKey(KeyCode.R))
+        // GetKeyDown fires once per press, so holding R reloads the scene once.
+        if (Input.GetKeyDown(KeyCode.R))
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }

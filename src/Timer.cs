@@ -16,14 +16,14 @@ public class Timer : MonoBehaviour
     public void UpdateTimerUI()
     {
         secondsCount += Time.deltaTime;
-        // Shows mm:ss; seconds reset to 0 at 60, and the fraction above 60 is dropped.
-        timerText.text = "Timer: " + minuteCount.ToString("00") + ":" + ((int)secondsCount).ToString("00");
 
         if (secondsCount >= 60)
         {
             minuteCount += 1;
-            secondsCount = 0;
+            secondsCount -= 60;
         }
+        // Shows mm:ss; at 60 seconds a minute is carried, and the fraction above 60 is kept.
+        timerText.text = "Timer: " + minuteCount.ToString("00") + ":" + ((int)secondsCount).ToString("00");
 
     }
 }

@@ -231,11 +231,6 @@ namespace UnityEngine
             return Engine.pressed.Contains(key.ToString());
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return GetKeyDown(key);
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return Engine.pressed.Contains("Mouse" + button);

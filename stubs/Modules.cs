@@ -31,10 +31,33 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         private Vector3? destination;
 
+        /// <summary>
+        /// The stand-in's straight path is found at once.
+        /// </summary>
+        public bool pathPending
+        {
+            get { return false; }
+        }
+
+        public float remainingDistance
+        {
+            get { return Vector3.Distance(Way(), new Vector3()); }
+        }
+
         public bool SetDestination(Vector3 target)
         {
             destination = target;
             return true;
+        }
+
+        /// <summary>
+        /// The straight way left to the destination, on the agent's own height.
+        /// </summary>
+        private Vector3 Way()
+        {
+            Vector3 way = (destination ?? transform.position) - transform.position;
+            way.y = 0;
+            return way;
         }
 
         private void Update()
@@ -43,9 +66,8 @@ namespace UnityEngine.AI
             {
                 return;
             }
-            Vector3 way = destination.Value - transform.position;
-            way.y = 0;
-            float length = Vector3.Distance(way, new Vector3());
+            Vector3 way = Way();
+            float length = remainingDistance;
             if (length > 0)
             {
                 transform.position += way * (Math.Min(speed * Time.deltaTime, length) / length);
