@@ -62,12 +62,8 @@ namespace UnityEngine.AI
 
         private void Update()
         {
-            if (destination == null)
-            {
-                return;
-            }
             Vector3 way = Way();
-            float length = remainingDistance;
+            float length = Vector3.Distance(way, new Vector3());
             if (length > 0)
             {
                 transform.position += way * (Math.Min(speed * Time.deltaTime, length) / length);
