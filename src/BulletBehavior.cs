@@ -11,7 +11,7 @@ public class BulletBehavior : MonoBehaviour
         if (other.gameObject.CompareTag("Enemy"))
         {
             other.transform.Rotate(90, 0, 0);
-            other.transform.position += new Vector3(0, 1, 0); ;
+            other.transform.position += new Vector3(0, 1, 0);
             Instantiate(Coin, other.transform.position, other.transform.rotation);
             Destroy(other.gameObject);
         }

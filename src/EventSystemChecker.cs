@@ -6,7 +6,7 @@ public class EventSystemChecker : MonoBehaviour
     private void Awake()
     {
         // Creates an EventSystem only when the scene has none, so UI clicks still reach buttons.
-        if (!(bool)FindObjectOfType<EventSystem>())
+        if (!FindObjectOfType<EventSystem>())
         {
             GameObject eventSystem = new GameObject("EventSystem");
             eventSystem.AddComponent<EventSystem>();
