@@ -8,7 +8,7 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
     {
         _image = GetComponent<Image>();
         Texture2D texture2D = _image.sprite.texture;
-        bool flag = false;
+        bool isTextureUnreadable = false;
         if (texture2D != null)
         {
             try
@@ -20,14 +20,14 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
             catch (UnityException unityexception)
             {
                 Debug.LogError(unityexception.Message);
-                flag = true;
+                isTextureUnreadable = true;
             }
         }
         else
         {
-            flag = true;
+            isTextureUnreadable = true;
         }
-        if (flag)
+        if (isTextureUnreadable)
         {
             Debug.LogError("This script need an Image with a readbale Texture2D to work.");
         }
@@ -39,13 +39,13 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
     /// </summary>
     public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
     {
-        Vector2 localRay;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.rectTransform, sp, eventCamera, out localRay);
+        Vector2 localPoint;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.rectTransform, sp, eventCamera, out localPoint);
         Vector2 pivot = _image.rectTransform.pivot;
         // Converts the local point to 0..1 across the rect; with pivot 0.5 the rect centre maps to
         // 0.5.
-        localRay = new Vector2(localRay.x / _image.rectTransform.rect.width + pivot.x, localRay.y / _image.rectTransform.rect.height + pivot.y);
-        Vector2 uv = new Vector2(_image.sprite.rect.x + localRay.x * _image.sprite.rect.width, _image.sprite.rect.y + localRay.y * _image.sprite.rect.height);
+        localPoint = new Vector2(localPoint.x / _image.rectTransform.rect.width + pivot.x, localPoint.y / _image.rectTransform.rect.height + pivot.y);
+        Vector2 uv = new Vector2(_image.sprite.rect.x + localPoint.x * _image.sprite.rect.width, _image.sprite.rect.y + localPoint.y * _image.sprite.rect.height);
         // Divides by the full texture size so sprites packed into an atlas sample their own
         // region.
         uv.x /= _image.sprite.texture.width;
