@@ -12,7 +12,7 @@ public class CreateFood : MonoBehaviour
     public GameObject FoodObject;
 
     private GameObject foodToSpawn;
-    private GameObject temp;
+    private GameObject spawnedFood;
 
     private Vector3 currentPos;
     private Quaternion currentRot;
@@ -29,20 +29,17 @@ public class CreateFood : MonoBehaviour
             case FoodType.Fruit:
                 // The exclusive upper bound means fruits needs at least 5 entries and junk at
                 // least 3; the default branch draws only from the first 4 fruits.
-                int fruitIndex = Random.Range(0, 5);
-                foodToSpawn = fruits[fruitIndex];
+                foodToSpawn = fruits[Random.Range(0, 5)];
                 break;
             case FoodType.Junk:
-                int junkIndex = Random.Range(0, 3);
-                foodToSpawn = junk[junkIndex];
+                foodToSpawn = junk[Random.Range(0, 3)];
                 break;
             default:
-                int fruitIndexDefault = Random.Range(0, 4);
-                foodToSpawn = fruits[fruitIndexDefault];
+                foodToSpawn = fruits[Random.Range(0, 4)];
                 break;
         }
         foodToSpawn = Instantiate(foodToSpawn, currentPos, currentRot);
-        temp = foodToSpawn;
+        spawnedFood = foodToSpawn;
         isRespawning = false;
 
     }

@@ -37,9 +37,8 @@ public class Food : MonoBehaviour
     IEnumerator SuckUpFruit(float waitTime)
     {
         sound.clip = SuckFruitSound;
-        float random = Random.Range(-0.3f, 0.3f);
         // The pitch change adds onto whatever pitch the AudioSource already has.
-        sound.pitch += random;
+        sound.pitch += Random.Range(-0.3f, 0.3f);
         sound.Play();
         yield return new WaitForSeconds(waitTime);
         Destroy(gameObject);
@@ -47,8 +46,7 @@ public class Food : MonoBehaviour
     IEnumerator PlayAndDestroy(float waitTime)
     {
         sound.clip = FruitEatSound;
-        float random = Random.Range(-0.3f, 0.3f);
-        sound.pitch += random;
+        sound.pitch += Random.Range(-0.3f, 0.3f);
         sound.Play();
         yield return new WaitForSeconds(waitTime);
         Destroy(gameObject);
