@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of the scripts, run through play/'s scenes and commands, with the branches and
-/// error paths that the job rests on.
+/// Plays the game through play/'s scenes and commands: what each part of it does, with the
+/// branches and error paths that it rests on.
 /// </summary>
 public class GameTests
 {
